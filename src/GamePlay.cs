@@ -645,7 +645,7 @@ public class GamePlay : MonoBehaviour {
 
 		if ((totalParking-ParkingAreaLeft) < parkingArea.Length && GameStart) {
 			Vector3 displacement = (Players [CarNumber - 1].transform.position) - FollowArrow [levelDone].transform.position;
-			float dist = Mathf.Round(displacement.sqrMagnitude / 10000 * 100) / 100;
+			float dist = Mathf.Round(displacement.magnitude / 1000 * 100) / 100;
 			arrow.transform.LookAt (FollowArrow [levelDone].transform);
 			if (dist <= 0.01f) {
 				arrow.transform.GetComponent<Renderer> ().enabled = false;

@@ -86,7 +86,7 @@ public class GameTests {
 	public void CollisionsTakeLivesAndTheLastFailsTheLevel () {
 		Started ("Level3");
 		Example.Do ("park");
-		Assert.Contains ("P_txt 2 / F : 1 | time 2:36 | coins  | distance 1 | collision on", Example.Do ("collisioneffect"));
+		Assert.Contains ("P_txt 2 / F : 1 | time 2:36 | coins  | distance 0.1 | collision on", Example.Do ("collisioneffect"));
 		Assert.Contains ("collision off", Example.Do ("wait 1.6"));
 		Example.Do ("collisioneffect");
 		Example.Do ("wait 1.6");
@@ -221,7 +221,7 @@ public class GameTests {
 	public void DistanceToTheTargetShowsAndTheArrowHidesOnArrival () {
 		Start ("Level1");
 		Renderer arrow = Example.gamePlay.arrow.GetComponent<Renderer> ();
-		Assert.Contains ("distance 0.25 |", Example.Do ("move 0 50"));
+		Assert.Contains ("distance 0.05 |", Example.Do ("move 0 50"));
 		Assert.True (arrow.enabled);
 		Assert.Contains ("distance 0.01 |", Example.Do ("move 0 90"));
 		Assert.False (arrow.enabled);
