@@ -82,11 +82,11 @@ public class GamePlay : MonoBehaviour {
 		Camera2 (1);
 		sceneLoaded = false;
 		levelDone = 0;
-		StartCoroutine (Initializ ()); 
+		StartCoroutine (Initialize ()); 
 
 	}
 
-	IEnumerator Initializ(){
+	IEnumerator Initialize(){
 		loadCar ();
 		loadGameAssets ();
 		loadConfigure ();
