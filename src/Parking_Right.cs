@@ -2,16 +2,16 @@ using UnityEngine;
 
 public class Parking_Right : MonoBehaviour {
 
-    public void OnTriggerEnter(Collider ParkingArea)
+    public void OnTriggerEnter(Collider other)
     {
-        if (ParkingArea.gameObject.tag == "Player")
+        if (other.gameObject.tag == "Player")
         {
             ParkingTrigger.Isouter_RightCollider = true;
         }
     }
-    public void OnTriggerExit(Collider ParkingArea)
+    public void OnTriggerExit(Collider other)
     {
-        if (ParkingArea.gameObject.tag == "Player")
+        if (other.gameObject.tag == "Player")
         {
             ParkingTrigger.Isouter_RightCollider = false;
         }
