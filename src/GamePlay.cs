@@ -182,7 +182,7 @@ public class GamePlay : MonoBehaviour {
 
 			objContainer = parkingArea [CarNumber - 1];
 
-			totalObject = (float)objContainer.transform.childCount;
+			totalObject = objContainer.transform.childCount;
 		}
 		life = 3;
 
